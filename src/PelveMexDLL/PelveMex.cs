@@ -18,6 +18,7 @@ namespace PelveMex
 
         private ADFRuleMachine()
         {
+            Encoding.RegisterProvider(CodePagesEncodingProvider.Instance);
         }
 
         public static ADFRuleMachine Instance

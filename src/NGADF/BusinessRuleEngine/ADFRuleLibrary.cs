@@ -93,7 +93,7 @@ namespace PelveMex
             {
                 string currentTimeStamp = DateTime.Now.ToString("MMddyyHHmmss");
                 string updatedfileName = Path.GetFileNameWithoutExtension(fileName) + currentTimeStamp + Path.GetExtension(fileName);
-                return (((fileInfo.DirectoryName + "\\") + updatedfileName));
+                return Path.Combine(fileInfo.DirectoryName, updatedfileName);
             }
             else
             {

@@ -2,7 +2,7 @@ using System.Security;
 using System.Collections.Generic;
 using System.Xml.Schema;
 using System.Xml.XPath;
-using MeltaLor;
+using NGSolutionGlobals;
 
 namespace PelveMex
 {
