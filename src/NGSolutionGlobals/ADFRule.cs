@@ -93,13 +93,13 @@ namespace NGSolutionGlobals
         }
 
         /// <summary>
-        /// Creates a copy of the rule with its own barcode and action lists
+        /// Creates a copy of the rule with its own barcode list and copies of its actions
         /// </summary>
         public ADFRule Clone()
         {
             ADFRule rule = (ADFRule)this.MemberwiseClone();
             rule.SelectedBarcodes = new List<ADFBarcode>(this.SelectedBarcodes);
-            rule.ADFActions = new List<ADFAction>(this.ADFActions);
+            rule.ADFActions = this.ADFActions.ConvertAll(action => action.Clone());
             return rule;
         }
     }

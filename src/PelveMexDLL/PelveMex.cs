@@ -346,7 +346,7 @@ namespace PelveMex
                     String ruleSetIndex;
                     if (rule.ADFRuleSet != 0)
                     {
-                        ruleSetIndex = "A" + "" + rule.ADFRuleSet;
+                        ruleSetIndex = "A" + "" + rule.ADFRuleSet.ToString("X");
                     }
                     else
                     {

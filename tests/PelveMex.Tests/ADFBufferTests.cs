@@ -38,7 +38,7 @@ namespace PelveMex.Tests
         [Fact]
         public void ARuleWithEveryActionIsBuiltAndParsedBack()
         {
-            ADFRule rule = new ADFRule(ref this.data) { BarcodeLength = 12, CodeLengthSelection = 1, StringToMatchPosition = 5, StringToMatchPositionOption = 1 };
+            ADFRule rule = new ADFRule(ref this.data) { ADFRuleSet = 10, BarcodeLength = 12, CodeLengthSelection = 1, StringToMatchPosition = 5, StringToMatchPositionOption = 1 };
             rule.SelectedBarcodes.Add(this.data.BarcodeTypes[3]);
             rule.SetStringToMatch("A€é");
             rule.AddAction(this.Action("NONE"));
@@ -61,12 +61,12 @@ namespace PelveMex.Tests
             string hexNoSpace = ADFRuleMachine.Instance.GetADFBuffer(this.RuleSets(rule), GlobalEnumerations.ADFBufferType.HexNoSpace);
             Assert.StartsWith("0x01 0x", hex);
             Assert.Equal(hexNoSpace, hex.Replace("0x", "").Replace(" ", ""));
-            // "€" and "é" are one byte each in code page 1252
-            Assert.Contains("11D0370C9050341" + "80E9", hexNoSpace);
+            // Rule set 10 is one hex digit; "€" and "é" are one byte each in code page 1252
+            Assert.Contains("11AAD0370C9050341" + "80E9", hexNoSpace);
 
             ADFRule parsed = this.Parse(hex);
             Assert.Equal(3, parsed.SelectedBarcodes.Single().ADFValue);
-            Assert.Equal((12, 1, 5, 1, "A€é"), (parsed.BarcodeLength, parsed.CodeLengthSelection, parsed.StringToMatchPosition, parsed.StringToMatchPositionOption, parsed.StringToMatch));
+            Assert.Equal((10, 12, 1, 5, 1, "A€é"), (parsed.ADFRuleSet, parsed.BarcodeLength, parsed.CodeLengthSelection, parsed.StringToMatchPosition, parsed.StringToMatchPositionOption, parsed.StringToMatch));
             Assert.Equal(rule.ADFActions.Select(a => a.ADFValue), parsed.ADFActions.Select(a => a.ADFValue));
             Assert.Equal(values, parsed.ADFActions.Skip(1).Take(5).Select(a => a.CurrentValue));
             Assert.Equal(new[] { "©-ß" }, parsed.ADFActions[6].CurrentStringValueList);
@@ -109,6 +109,10 @@ namespace PelveMex.Tests
             Assert.Equal(3, ADFRuleMachine.Instance.GetRuleCriteriaBufferSize(rule));
             Assert.Equal(7, ADFRuleMachine.Instance.GetRuleActionBufferSize(rule));
             Assert.Equal(2, rule.ADFActions.Count);
+
+            // A copy's actions are its own
+            rule.Clone().ADFActions[1].SetCurrentValue("abcd");
+            Assert.Equal(7, ADFRuleMachine.Instance.GetRuleActionBufferSize(rule));
         }
 
         [Theory]

@@ -53,6 +53,12 @@ namespace PelveMex.Tests
 
             Assert.Equal(new[] { "Enter:13", "Tab:9" }, Names(ADFRuleMachine.Instance.GetADFRuleLibrary()));
             Assert.Equal(new[] { "Enter:13", "Tab:9" }, Names(ADFRuleLibrary.Instance.GetADFRuleLibrary(this.libraryPath)));
+
+            // A save that fails to marshal its rules keeps the library as it was
+            ADFRule unset = new ADFRule(ref this.data) { Name = "Send" };
+            unset.AddAction(this.data.ActionLibrary.ActionListUngrouped.Single(a => a.DataType == "STRING").Clone());
+            Assert.Throws<SaveRuleToLibraryFailedException>(() => ADFRuleMachine.Instance.SaveRuleToLibrary(new List<ADFRule> { unset }));
+            Assert.Equal(new[] { "Enter:13", "Tab:9" }, Names(ADFRuleMachine.Instance.GetADFRuleLibrary()));
         }
 
         [Fact]
@@ -66,8 +72,11 @@ namespace PelveMex.Tests
         [Fact]
         public void DeleteRemovesTheNamedRulesOnly()
         {
-            ADFRuleMachine.Instance.SaveRuleToLibrary(new List<ADFRule> { this.Rule("Enter", 0x0D), this.Rule("Tab", 0x09), this.Rule("Escape", 0x1B) });
+            ADFRuleMachine.Instance.SaveRuleToLibrary(new List<ADFRule> { this.Rule("Enter", 0x0D), this.Rule("Tab", 0x09), this.Rule("Escape", 0x1B), this.Rule("Tab", 0x1B) });
 
+            // Of two rules with the same name, one goes at a time
+            Assert.True(ADFRuleMachine.Instance.DeleteRuleFromLibrary(new List<ADFRule> { this.Rule("Tab", 0) }));
+            Assert.Equal(new[] { "Enter:13", "Escape:27", "Tab:27" }, Names(ADFRuleMachine.Instance.GetADFRuleLibrary()));
             Assert.True(ADFRuleMachine.Instance.DeleteRuleFromLibrary(new List<ADFRule> { this.Rule("Tab", 0) }));
             Assert.Equal(new[] { "Enter:13", "Escape:27" }, Names(ADFRuleMachine.Instance.GetADFRuleLibrary()));
 

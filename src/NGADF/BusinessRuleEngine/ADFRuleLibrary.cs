@@ -337,8 +337,6 @@ namespace PelveMex
                 // Create collections to store marshalled rule buffer of each rule set
                 Dictionary<string, string> ruleSetMarshalledBufferCollection = new Dictionary<string, string>();
                 Dictionary<string, List<string>> ruleSetMarshalledNameListCollection = new Dictionary<string, List<string>>();
-                string savePath = this.FileExistenceCheck(FilePath, true);
-                FileStream exportFile = new FileStream(savePath, FileMode.Create);
 
                 Dictionary<string, List<ADFRule>> ruleSetVersionWiseRules = new Dictionary<string, List<ADFRule>>();
                 foreach (ADFRule ruleToSave in RulesToSave)
@@ -367,6 +365,10 @@ namespace PelveMex
                         ruleSetMarshalledNameListCollection.Add(ruleSetVersion[0].GlobalData.Version.PadRight(6) + "-" + ruleSetIndex.ToString(), new List<string>(ruleSet[0].Rules.Select(ruleName => ruleName.Name)));
                     }
                 }
+
+                // The file is opened only once every rule is marshalled, so a failure keeps its old content
+                string savePath = this.FileExistenceCheck(FilePath, true);
+                FileStream exportFile = new FileStream(savePath, FileMode.Create);
 
                 // XML dom serialisation methods
                 Xmlwrite.XMLDomMethodSerialize(exportFile, ruleSetMarshalledBufferCollection, ruleSetMarshalledNameListCollection);
@@ -460,19 +462,21 @@ namespace PelveMex
                 }
 
                 List<ADFRule> nonDeletedRules = new List<ADFRule>();
-                Dictionary<string, ADFRule> rulesInLibrary = new Dictionary<string, ADFRule>();
+                List<ADFRule> rulesInLibrary = new List<ADFRule>();
                 rulesInLibrary.Clear();
 
+                // Several rules may have the same name, so the first of them goes for each rule to delete
                 foreach (ADFRule ruleFromLibrary in this.GetADFRuleLibrary())
                 {
-                    rulesInLibrary.Add(ruleFromLibrary.Name, ruleFromLibrary);
+                    rulesInLibrary.Add(ruleFromLibrary);
                 }
 
                 foreach (ADFRule removeRules in RulesToDelete)
                 {
-                    if (rulesInLibrary.ContainsKey(removeRules.Name))
+                    int indexofRule = rulesInLibrary.FindIndex(ruleInLibrary => ruleInLibrary.Name == removeRules.Name);
+                    if (indexofRule >= 0)
                     {
-                        rulesInLibrary.Remove(removeRules.Name);
+                        rulesInLibrary.RemoveAt(indexofRule);
                     }
                     else
                     {
@@ -480,9 +484,9 @@ namespace PelveMex
                     }
                 }
 
-                foreach (string ruleKey in rulesInLibrary.Keys)
+                foreach (ADFRule ruleInLibrary in rulesInLibrary)
                 {
-                    nonDeletedRules.Add(rulesInLibrary[ruleKey]);
+                    nonDeletedRules.Add(ruleInLibrary);
                 }
 
                 deleteResult = this.SaveRuleLibrary(nonDeletedRules);
