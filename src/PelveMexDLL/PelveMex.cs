@@ -107,7 +107,7 @@ namespace PelveMex
         /// </summary>
         public NGSolutionGlobals.ADFGlobalData InitialiseADF(string ADFVersion, List<string> SupportedCodeTypes)
         {
-            return InitialiseADF(ADFVersion, SupportedCodeTypes, 50, 50, 256);
+            return InitialiseADF(ADFVersion, SupportedCodeTypes, ADFConstants.ACTION_MEM_PER_RULE_MAX, ADFConstants.CRITERIA_MEM_PER_RULE_MAX, ADFConstants.TOT_MEMORY_MAX);
         }
 
         /// <summary>
@@ -115,7 +115,7 @@ namespace PelveMex
         /// </summary>
         public NGSolutionGlobals.ADFGlobalData InitialiseADF(string ADFVersion)
         {
-            return InitialiseADF(ADFVersion, new List<string>(), 50, 50, 256);
+            return InitialiseADF(ADFVersion, new List<string>(), ADFConstants.ACTION_MEM_PER_RULE_MAX, ADFConstants.CRITERIA_MEM_PER_RULE_MAX, ADFConstants.TOT_MEMORY_MAX);
         }
         #endregion
 
@@ -138,12 +138,12 @@ namespace PelveMex
                 {
                     bufferlength = Convert.ToInt32(ADFBufferString.Substring(0, 2), 16);
                     ADFBufferString = ADFBufferString.Remove(0, 2);
-                    String rulebuffer = ADFBufferString.Substring(0, (int)bufferlength);
-                    ADFBufferString = ADFBufferString.Remove(0, (int)bufferlength);
-                    String opcode = rulebuffer.Substring(0, (11).ToString().Length);
-                    rulebuffer = rulebuffer.Remove(0, (11).ToString().Length);
+                    String rulebuffer = ADFBufferString.Substring(0, bufferlength);
+                    ADFBufferString = ADFBufferString.Remove(0, bufferlength);
+                    String opcode = rulebuffer.Substring(0, ADFConstants.CRITERIA_START_ID.Length);
+                    rulebuffer = rulebuffer.Remove(0, ADFConstants.CRITERIA_START_ID.Length);
 
-                    if (opcode == "11" || opcode == "10")
+                    if (opcode == ADFConstants.CRITERIA_START_ID || opcode == ADFConstants.CRITERIA_START_ID_2)
                     {
 
                         NGSolutionGlobals.ADFRule adfRule = new NGSolutionGlobals.ADFRule(ref adfGlobalData);
@@ -152,25 +152,24 @@ namespace PelveMex
                         adfRule.StringToMatchPosition = 0;
                         adfRule.SetStringToMatch(string.Empty);
 
-                        int ruleSetIndex = 0;
                         while (1 <= rulebuffer.Length)
                         {
-                            char first = rulebuffer.Substring(0, (1))[0];
+                            char first = rulebuffer.Substring(0, 1)[0];
                             rulebuffer = rulebuffer.Remove(0, 1);
 
                             switch (first)
                             {
-                                case 'D':
+                                case ADFConstants.CRITERIA_CODETYPE_ID:
                                     int barcodeADFValue = Convert.ToInt32(rulebuffer.Substring(0, 2), 16);
                                     rulebuffer = rulebuffer.Remove(0, 2);
                                     adfRule.SelectedBarcodes.Add(adfRule.GlobalData.BarcodeTypes[barcodeADFValue]);
                                     break;
-                                case '7':
+                                case ADFConstants.CRITERIA_CODELENGTH_ID:
                                     adfRule.BarcodeLength = Convert.ToInt32(rulebuffer.Substring(0, 2), 16);
                                     rulebuffer = rulebuffer.Remove(0, 2);
                                     adfRule.CodeLengthSelection = adfRule.BarcodeLength == 0 ? 0 : 1;
                                     break;
-                                case 'C':
+                                case ADFConstants.CRITERIA_STRMATCH_ANYWHERE_ID:
                                     adfRule.StringToMatchPosition = 0;
                                     adfRule.StringToMatchPositionOption = 0;
 
@@ -178,14 +177,14 @@ namespace PelveMex
                                     rulebuffer = rulebuffer.Remove(0, 2 + Convert.ToInt32(rulebuffer.Substring(0, 2), 16) * 2);
                                     adfRule.SetStringToMatch(GetStringFromHex(stringHex));
                                     break;
-                                case '8':
+                                case ADFConstants.CRITERIA_STRMATCH_START_ID:
                                     adfRule.StringToMatchPosition = 1;
                                     adfRule.StringToMatchPositionOption = 1;
                                     string @string = rulebuffer.Substring(2, Convert.ToInt32(rulebuffer.Substring(0, 2), 16) * 2);
                                     rulebuffer = rulebuffer.Remove(0, 2 + Convert.ToInt32(rulebuffer.Substring(0, 2), 16) * 2);
                                     adfRule.SetStringToMatch(GetStringFromHex(@string));
                                     break;
-                                case '9':
+                                case ADFConstants.CRITERIA_STRMATCH_AT_ID:
                                     adfRule.StringToMatchPosition = Convert.ToInt32(rulebuffer.Substring(0, 2), 16);
                                     rulebuffer = rulebuffer.Remove(0, 2);
                                     adfRule.StringToMatchPositionOption = 1;
@@ -193,15 +192,14 @@ namespace PelveMex
                                     rulebuffer = rulebuffer.Remove(0, 2 + Convert.ToInt32(rulebuffer.Substring(0, 2), 16) * 2);
                                     adfRule.SetStringToMatch(GetStringFromHex(@string1));
                                     break;
-                                case 'A':
-                                    ruleSetIndex = Convert.ToInt32(rulebuffer.Substring(0, 1), 16);
-                                    adfRule.ADFRuleSet = ruleSetIndex;
-                                    rulebuffer = rulebuffer.Remove(0, (1));
+                                case ADFConstants.CRITERIA_RULESET_ID:
+                                    adfRule.ADFRuleSet = Convert.ToInt32(rulebuffer.Substring(0, 1), 16);
+                                    rulebuffer = rulebuffer.Remove(0, 1);
                                     break;
-                                case 'F':
+                                case ADFConstants.CRITERIA_END_ID:
                                     while (1 <= rulebuffer.Length)
                                     {
-                                        if (rulebuffer == 'E'.ToString())
+                                        if (rulebuffer == ADFConstants.PLACEHOLDER_CHAR.ToString())
                                         {
                                             break;
                                         }
@@ -242,7 +240,7 @@ namespace PelveMex
                                                 if (action.ValueType == "BYTE")
                                                 {
                                                     int value = Convert.ToInt32(rulebuffer.Substring(0, 2), 16);
-                                                    if ((action.DataType == ((string)("CONST"))) || (action.DataType == ((string)("ENUM"))))
+                                                    if ((action.DataType == "CONST") || (action.DataType == "ENUM"))
                                                     {
                                                         if (action.ActionValues.Where(e => e.Value.Value == value).Any())
                                                         {
@@ -252,7 +250,7 @@ namespace PelveMex
                                                             break;
                                                         }
                                                     }
-                                                    else if (action.DataType == ((string)("KEYCODE")))
+                                                    else if (action.DataType == "KEYCODE")
                                                     {
                                                         if (action.KeyCodeList.Where(e => e.Value.ADFValue == value).Any())
                                                         {
@@ -263,7 +261,7 @@ namespace PelveMex
                                                             break;
                                                         }
                                                     }
-                                                    else if (action.DataType == ((string)("CHAR")))
+                                                    else if (action.DataType == "CHAR")
                                                     {
                                                         adfaction = action.Clone();
                                                         adfaction.SetCurrentValue(value);
@@ -271,7 +269,7 @@ namespace PelveMex
 
                                                         break;
                                                     }
-                                                    else if ((action.DataType == ((string)("RANGE"))) && (action.Min <= value && value <= action.Max))
+                                                    else if ((action.DataType == "RANGE") && (action.Min <= value && value <= action.Max))
                                                     {
                                                         adfaction = action.Clone();
                                                         adfaction.SetCurrentValue(value);
@@ -279,18 +277,18 @@ namespace PelveMex
                                                         break;
                                                     }
                                                 }
-                                                else if (action.ValueType == ((string)("BSTR[]")))
+                                                else if (action.ValueType == "BSTR[]")
                                                 {
                                                     string firstString = rulebuffer.Substring(2, Convert.ToInt32(rulebuffer.Substring(0, 2), 16) * 2);
                                                     rulebuffer = rulebuffer.Remove(0, 2 + Convert.ToInt32(rulebuffer.Substring(0, 2), 16) * 2);
 
-                                                    if (action.DataType == ((string)("STRING")))
+                                                    if (action.DataType == "STRING")
                                                     {
                                                         adfaction = action.Clone();
                                                         adfaction.SetCurrentValue(GetStringFromHex(firstString));
                                                         break;
                                                     }
-                                                    else if (action.DataType == ((string)("STRING-PAIR")))
+                                                    else if (action.DataType == "STRING-PAIR")
                                                     {
                                                         adfaction = action.Clone();
 
@@ -346,7 +344,7 @@ namespace PelveMex
                     String ruleSetIndex;
                     if (rule.ADFRuleSet != 0)
                     {
-                        ruleSetIndex = "A" + "" + rule.ADFRuleSet.ToString("X");
+                        ruleSetIndex = ADFConstants.CRITERIA_RULESET_ID + rule.ADFRuleSet.ToString("X");
                     }
                     else
                     {
@@ -355,33 +353,33 @@ namespace PelveMex
                     String buffer;
 
                     buffer = "";
-                    buffer += "11";// rule selector
+                    buffer += ADFConstants.CRITERIA_START_ID;// rule selector
                     buffer += ruleSetIndex;
 
                     foreach (NGSolutionGlobals.ADFBarcode barcode in rule.SelectedBarcodes)
                     {
-                        buffer = buffer + "D" + barcode.ADFValue.ToString("X2");
+                        buffer = buffer + ADFConstants.CRITERIA_CODETYPE_ID + barcode.ADFValue.ToString("X2");
                     }
 
-                    String criteriaBarcodeLength = rule.BarcodeLength != 0 ? "7" + rule.BarcodeLength.ToString("X2") : string.Empty;
+                    String criteriaBarcodeLength = rule.BarcodeLength != 0 ? ADFConstants.CRITERIA_CODELENGTH_ID + rule.BarcodeLength.ToString("X2") : string.Empty;
                     buffer = buffer + criteriaBarcodeLength;
                     if (rule.StringToMatch.Length != 0)
                     {
                         switch (rule.StringToMatchPosition)
                         {
                             case 0:
-                                buffer = buffer + "C" + GetBSTRinHex(rule.StringToMatch);
+                                buffer = buffer + ADFConstants.CRITERIA_STRMATCH_ANYWHERE_ID + GetBSTRinHex(rule.StringToMatch);
                                 break;
                             case 1:
-                                buffer = buffer + "8" + GetBSTRinHex(rule.StringToMatch);
+                                buffer = buffer + ADFConstants.CRITERIA_STRMATCH_START_ID + GetBSTRinHex(rule.StringToMatch);
                                 break;
                             default:
-                                buffer = buffer + "9" + rule.StringToMatchPosition.ToString("X2") + GetBSTRinHex(rule.StringToMatch);
+                                buffer = buffer + ADFConstants.CRITERIA_STRMATCH_AT_ID + rule.StringToMatchPosition.ToString("X2") + GetBSTRinHex(rule.StringToMatch);
                                 break;
                         }
                     }
 
-                    buffer = buffer + "F";
+                    buffer = buffer + ADFConstants.CRITERIA_END_ID;
                     foreach (NGSolutionGlobals.ADFAction action in rule.ADFActions)
                     {
                         buffer = buffer + action.ADFValue.ToString("X2").TrimStart(new char[] { 'E' });
@@ -390,22 +388,22 @@ namespace PelveMex
                         {
                             buffer = buffer + (action.CurrentValue).ToString("X2");
                         }
-                        else if (action.ValueType == ((string)("BSTR[]")))
+                        else if (action.ValueType == "BSTR[]")
                         {
                             buffer = buffer + GetBSTRinHex(action.CurrentStringValueList[0]);
-                            if (action.DataType == ((string)("STRING-PAIR")))
+                            if (action.DataType == "STRING-PAIR")
                             {
                                 buffer = buffer + GetBSTRinHex(action.CurrentStringValueList[1]);
                             }
                         }
                     }
-                    buffer = buffer + (buffer.Length % 2 == 1 ? 'E'.ToString() : string.Empty);
+                    buffer = buffer + (buffer.Length % 2 == 1 ? ADFConstants.PLACEHOLDER_CHAR.ToString() : string.Empty);
                     ADFRulesBuffer = ADFRulesBuffer + (buffer.Length).ToString("X2") + buffer;
 
                 } //END foreach (ADFRule 
             } //END foreach (ADFRuleSet 
 
-            ADFRulesBuffer = ((int)nrRules).ToString("X2") + ADFRulesBuffer;
+            ADFRulesBuffer = nrRules.ToString("X2") + ADFRulesBuffer;
 
             // Clean ADFrulesBuffer
             string ADFRulesBufferTemp = "";
@@ -573,31 +571,31 @@ namespace PelveMex
                         if (action.options.Any())
                         {
                             string dataType = action.dataType.Trim().ToUpper();
-                            if (dataType == ((string)("RANGE")))
+                            if (dataType == "RANGE")
                             {
                                 adfaction.Min = Convert.ToInt32(action.options.Single(c => c.Name == "min").Value, 16);
                                 adfaction.Max = Convert.ToInt32(action.options.Single(c => c.Name == "max").Value, 16);
                                 adfaction.Stepper = Convert.ToInt32(action.options.Single(c => c.Name == "stepper").Value, 16);
                                 adfaction.Measurement = action.options.Single(c => c.Name == "measurement").Value;
                             }
-                            else if (dataType == ((string)("KEYCODE")))
+                            else if (dataType == "KEYCODE")
                             {
                                 int KeyCodeGroupID = Convert.ToInt32(action.options.Single(c => c.Name == "keycode-group").Value, 16);
                                 adfaction.KeyCodeList = adfKeyCodes.KeyCodeGroups[KeyCodeGroupID].KeyCodes;
                             }
-                            else if ((dataType == ((string)("CHAR"))) || (dataType == ((string)("STRING"))) || (dataType == ((string)("STRING-PAIR"))))
+                            else if ((dataType == "CHAR") || (dataType == "STRING") || (dataType == "STRING-PAIR"))
                             {
                                 adfaction.Validation = action.options.Single(c => c.Name == "validation").Value;
                             }
                             else
                             {
                                 Dictionary<int, NGSolutionGlobals.ADFActionValue> optionValues = new Dictionary<int, NGSolutionGlobals.ADFActionValue>();
-                                if ((dataType == ((string)("CONST"))))
+                                if (dataType == "CONST")
                                 {
                                     int optionValue = Convert.ToInt32(action.options.Single(c => c.Name == "value").Value, 16);
                                     optionValues.Add(optionValue, new NGSolutionGlobals.ADFActionValue(optionValue, ""));
                                 }
-                                else if (dataType == ((string)("ENUM")))
+                                else if (dataType == "ENUM")
                                 {
                                     foreach (XElement option in action.options.Where(c => (c.Name == "option")))
                                     {

@@ -233,7 +233,7 @@ namespace PelveMex
             catch (SaveRuleToLibraryFailedException savefailTrapper)
             {
                 saveResult = false;
-                throw new SaveRuleToLibraryFailedException(Resources.SavingRulesToLibrary_Message + savefailTrapper.Message + "\n" + savefailTrapper.StackTrace, savefailTrapper.InnerException == null ? null : savefailTrapper.InnerException);
+                throw new SaveRuleToLibraryFailedException(Resources.SavingRulesToLibrary_Message + savefailTrapper.Message + "\n" + savefailTrapper.StackTrace, savefailTrapper.InnerException);
             }
             catch (Exception exSaveTrapper)
             {
@@ -307,7 +307,7 @@ namespace PelveMex
             catch (ImportFromFileFailedException importTrapper)
             {
                 importStatus = false;
-                throw new ImportFromFileFailedException(Resources.ImportFromTheFileFai_Message + " " + importTrapper.Message + "\n" + importTrapper.StackTrace, importTrapper.InnerException == null ? null : importTrapper.InnerException);
+                throw new ImportFromFileFailedException(Resources.ImportFromTheFileFai_Message + " " + importTrapper.Message + "\n" + importTrapper.StackTrace, importTrapper.InnerException);
             }
             catch (Exception exImportTrapper)
             {
@@ -431,7 +431,7 @@ namespace PelveMex
             catch (ExportLibraryToFileFailedException exportTrapper)
             {
                 exportStatus = false;
-                throw new ExportLibraryToFileFailedException(Resources.ExportLibraryToFileF_Message + " " + exportTrapper.Message + "\n" + exportTrapper.StackTrace, exportTrapper.InnerException == null ? null : exportTrapper.InnerException);
+                throw new ExportLibraryToFileFailedException(Resources.ExportLibraryToFileF_Message + " " + exportTrapper.Message + "\n" + exportTrapper.StackTrace, exportTrapper.InnerException);
             }
             catch (Exception ex)
             {
@@ -463,7 +463,6 @@ namespace PelveMex
 
                 List<ADFRule> nonDeletedRules = new List<ADFRule>();
                 List<ADFRule> rulesInLibrary = new List<ADFRule>();
-                rulesInLibrary.Clear();
 
                 // Several rules may have the same name, so the first of them goes for each rule to delete
                 foreach (ADFRule ruleFromLibrary in this.GetADFRuleLibrary())
@@ -509,7 +508,7 @@ namespace PelveMex
             catch (SaveRuleToLibraryFailedException saveTrapper)
             {
                 deleteResult = false;
-                throw new DeleteRuleFromLibraryFailedException(Resources.DeletionOfRulesFromT_Message + " " + saveTrapper.Message + "\n" + saveTrapper.StackTrace, saveTrapper.InnerException == null ? null : saveTrapper.InnerException);
+                throw new DeleteRuleFromLibraryFailedException(Resources.DeletionOfRulesFromT_Message + " " + saveTrapper.Message + "\n" + saveTrapper.StackTrace, saveTrapper.InnerException);
             }
             catch (Exception exTrapper)
             {
