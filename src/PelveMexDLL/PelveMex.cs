@@ -180,17 +180,17 @@ namespace PelveMex
                                 case ADFConstants.CRITERIA_STRMATCH_START_ID:
                                     adfRule.StringToMatchPosition = 1;
                                     adfRule.StringToMatchPositionOption = 1;
-                                    string @string = rulebuffer.Substring(2, Convert.ToInt32(rulebuffer.Substring(0, 2), 16) * 2);
+                                    string stringAtStartHex = rulebuffer.Substring(2, Convert.ToInt32(rulebuffer.Substring(0, 2), 16) * 2);
                                     rulebuffer = rulebuffer.Remove(0, 2 + Convert.ToInt32(rulebuffer.Substring(0, 2), 16) * 2);
-                                    adfRule.SetStringToMatch(GetStringFromHex(@string));
+                                    adfRule.SetStringToMatch(GetStringFromHex(stringAtStartHex));
                                     break;
                                 case ADFConstants.CRITERIA_STRMATCH_AT_ID:
                                     adfRule.StringToMatchPosition = Convert.ToInt32(rulebuffer.Substring(0, 2), 16);
                                     rulebuffer = rulebuffer.Remove(0, 2);
                                     adfRule.StringToMatchPositionOption = 1;
-                                    string @string1 = rulebuffer.Substring(2, Convert.ToInt32(rulebuffer.Substring(0, 2), 16) * 2);
+                                    string stringAtPositionHex = rulebuffer.Substring(2, Convert.ToInt32(rulebuffer.Substring(0, 2), 16) * 2);
                                     rulebuffer = rulebuffer.Remove(0, 2 + Convert.ToInt32(rulebuffer.Substring(0, 2), 16) * 2);
-                                    adfRule.SetStringToMatch(GetStringFromHex(@string1));
+                                    adfRule.SetStringToMatch(GetStringFromHex(stringAtPositionHex));
                                     break;
                                 case ADFConstants.CRITERIA_RULESET_ID:
                                     adfRule.ADFRuleSet = Convert.ToInt32(rulebuffer.Substring(0, 1), 16);
@@ -443,9 +443,9 @@ namespace PelveMex
 
         public int GetRuleCriteriaBufferSize(NGSolutionGlobals.ADFRule adfRule)
         {
-            NGSolutionGlobals.ADFRule rule_ = adfRule.Clone();
-            rule_.ADFActions.Clear();
-            return GetRuleBufferSize(rule_) - 1;
+            NGSolutionGlobals.ADFRule criteriaRule = adfRule.Clone();
+            criteriaRule.ADFActions.Clear();
+            return GetRuleBufferSize(criteriaRule) - 1;
 
         }
 
@@ -540,34 +540,34 @@ namespace PelveMex
                     foreach (var action in actions)
                     {
                         String ALangResourceName = "K_" + action.langID;
-                        String AGroupName_Act;
+                        String ActionName;
                         try
                         {
-                            AGroupName_Act = Properties.ADFCodecRes.ResourceManager.GetString(ALangResourceName);
-                            if (AGroupName_Act == null)
+                            ActionName = Properties.ADFCodecRes.ResourceManager.GetString(ALangResourceName);
+                            if (ActionName == null)
                             {
-                                AGroupName_Act = action.name;
+                                ActionName = action.name;
                             }
                         }
                         catch (Exception)
                         {
-                            AGroupName_Act = action.name;
+                            ActionName = action.name;
                         }
                         String OLangResourceName = "K_" + action.optionsLangID;
-                        String OGroupName_Act;
+                        String OptionsTitle;
                         try
                         {
-                            OGroupName_Act = Properties.ADFCodecRes.ResourceManager.GetString(OLangResourceName);
-                            if (OGroupName_Act == null)
+                            OptionsTitle = Properties.ADFCodecRes.ResourceManager.GetString(OLangResourceName);
+                            if (OptionsTitle == null)
                             {
-                                OGroupName_Act = action.optionsTitle;
+                                OptionsTitle = action.optionsTitle;
                             }
                         }
                         catch (Exception)
                         {
-                            OGroupName_Act = action.optionsTitle;
+                            OptionsTitle = action.optionsTitle;
                         }
-                        NGSolutionGlobals.ADFAction adfaction = new NGSolutionGlobals.ADFAction(action.index, AGroupName_Act, action.langID, action.barcode, action.actionHexValue, action.valueType, action.dataType, OGroupName_Act, action.optionsLangID);
+                        NGSolutionGlobals.ADFAction adfaction = new NGSolutionGlobals.ADFAction(action.index, ActionName, action.langID, action.barcode, action.actionHexValue, action.valueType, action.dataType, OptionsTitle, action.optionsLangID);
                         if (action.options.Any())
                         {
                             string dataType = action.dataType.Trim().ToUpper();
@@ -673,24 +673,24 @@ namespace PelveMex
                         from item in adfVersion.First().Element("ADFBarcodeList").Elements("ADFBarcode")
                         select new { index = (int)item.Attribute("index"), codeType = item.Element("CodeType").Value, textID = (int)item.Element("CodeType").Attribute("text-id"), name = item.Element("CodeType").Attribute("name").Value, value = Convert.ToInt32(item.Element("ADFValue").Value, 16), barcode = item.Element("Barcode").Value };
 
-                    String AGroupName_;
+                    String BarcodeName;
 
                     foreach (var bt in infos)
                     {
-                        String AGroupName_LangResourceName = "K_" + bt.textID;
+                        String BarcodeLangResourceName = "K_" + bt.textID;
                         try
                         {
-                            AGroupName_ = Properties.ADFCodecRes.ResourceManager.GetString(AGroupName_LangResourceName);
-                            if (AGroupName_ == null)
+                            BarcodeName = Properties.ADFCodecRes.ResourceManager.GetString(BarcodeLangResourceName);
+                            if (BarcodeName == null)
                             {
-                                AGroupName_ = bt.name;
+                                BarcodeName = bt.name;
                             }
                         }
                         catch (Exception)
                         {
-                            AGroupName_ = bt.name;
+                            BarcodeName = bt.name;
                         }
-                        BarcodeList.Add(new NGSolutionGlobals.ADFBarcode(bt.codeType, AGroupName_, bt.textID, bt.value, bt.index, bt.barcode));
+                        BarcodeList.Add(new NGSolutionGlobals.ADFBarcode(bt.codeType, BarcodeName, bt.textID, bt.value, bt.index, bt.barcode));
                     }
                 }
                 else
@@ -732,21 +732,21 @@ namespace PelveMex
 
                     foreach (var kg in keyCodesGroups)
                     {
-                        String AGroupName_LangResourceName = "K_" + kg.textID;
-                        String AGroupName_;
+                        String KeyCodeGroupLangResourceName = "K_" + kg.textID;
+                        String KeyCodeGroupName;
                         try
                         {
-                            AGroupName_ = Properties.ADFCodecRes.ResourceManager.GetString(AGroupName_LangResourceName);
-                            if (AGroupName_ == null)
+                            KeyCodeGroupName = Properties.ADFCodecRes.ResourceManager.GetString(KeyCodeGroupLangResourceName);
+                            if (KeyCodeGroupName == null)
                             {
-                                AGroupName_ = kg.name;
+                                KeyCodeGroupName = kg.name;
                             }
                         }
                         catch (Exception)
                         {
-                            AGroupName_ = kg.name;
+                            KeyCodeGroupName = kg.name;
                         }
-                        ADFKeyCodes.AddKeyCodeGroup(kg.groupID, AGroupName_, kg.textID);
+                        ADFKeyCodes.AddKeyCodeGroup(kg.groupID, KeyCodeGroupName, kg.textID);
                     }
 
                     //Key Codes
@@ -754,38 +754,38 @@ namespace PelveMex
                         from item in adfVersion.First().Element("KeyCodeList").Elements("KeyCode")
                         select new { name = item.Element("Name").Value, langID = (int)item.Element("Name").Attribute("text-id"), value = Convert.ToInt32(item.Element("ADFValue").Value, 16), id = (int)item.Element("KeyCodeID"), groupID = Convert.ToInt32(item.Attribute("action-hex-value").Value, 16), desc = item.Element("Description").Value, desc_LangID = (int)item.Element("Description").Attribute("text-id") };
 
-                    string AGroupName_Act_;
-                    string AGroupName_Desc_ = "";
+                    string KeyCodeName;
+                    string KeyCodeDescription = "";
                     foreach (var kc in keyCodes)
                     {
 
                         String ALangResourceName = "K_" + kc.langID;
                         try
                         {
-                            AGroupName_Act_ = Properties.ADFCodecRes.ResourceManager.GetString(ALangResourceName);
-                            if (AGroupName_Act_ == null)
+                            KeyCodeName = Properties.ADFCodecRes.ResourceManager.GetString(ALangResourceName);
+                            if (KeyCodeName == null)
                             {
-                                AGroupName_Act_ = kc.name;
+                                KeyCodeName = kc.name;
                             }
                         }
                         catch (Exception)
                         {
-                            AGroupName_Act_ = kc.name;
+                            KeyCodeName = kc.name;
                         }
                         String ALangResourceName_Desc = "K_" + kc.desc_LangID;
                         try
                         {
-                            AGroupName_Desc_ = Properties.ADFCodecRes.ResourceManager.GetString(ALangResourceName_Desc);
-                            if (AGroupName_Desc_ == null)
+                            KeyCodeDescription = Properties.ADFCodecRes.ResourceManager.GetString(ALangResourceName_Desc);
+                            if (KeyCodeDescription == null)
                             {
-                                AGroupName_Desc_ = kc.desc;
+                                KeyCodeDescription = kc.desc;
                             }
                         }
                         catch (Exception)
                         {
-                            AGroupName_Desc_ = kc.desc;
+                            KeyCodeDescription = kc.desc;
                         }
-                        ADFKeyCodes.KeyCodeGroups[kc.groupID].AddKeyCode(kc.value, new NGSolutionGlobals.ADFKeyCode(AGroupName_Act_, kc.langID, kc.value, kc.id, AGroupName_Desc_, kc.desc_LangID));
+                        ADFKeyCodes.KeyCodeGroups[kc.groupID].AddKeyCode(kc.value, new NGSolutionGlobals.ADFKeyCode(KeyCodeName, kc.langID, kc.value, kc.id, KeyCodeDescription, kc.desc_LangID));
                     }
                 }
                 else
@@ -883,23 +883,23 @@ namespace PelveMex
                 {
                     adfVersion = adfVersion.First().Element(GroupTag).Elements("Condition");
 
-                    string BarcodeLengthOptions_;
+                    string ConditionCaption;
                     foreach (var condition in adfVersion)
                     {
-                        String BarcodeLengthOptions_LangResourceName_ = "K_" + condition.Attribute("text-id").Value;
+                        String ConditionLangResourceName = "K_" + condition.Attribute("text-id").Value;
                         try
                         {
-                            BarcodeLengthOptions_ = Properties.ADFCodecRes.ResourceManager.GetString(BarcodeLengthOptions_LangResourceName_);
-                            if (BarcodeLengthOptions_ == null)
+                            ConditionCaption = Properties.ADFCodecRes.ResourceManager.GetString(ConditionLangResourceName);
+                            if (ConditionCaption == null)
                             {
-                                BarcodeLengthOptions_ = condition.Value;
+                                ConditionCaption = condition.Value;
                             }
                         }
                         catch (Exception)
                         {
-                            BarcodeLengthOptions_ = condition.Value;
+                            ConditionCaption = condition.Value;
                         }
-                        CriteriaConditions.Add((int)condition.Attribute("index"), BarcodeLengthOptions_);
+                        CriteriaConditions.Add((int)condition.Attribute("index"), ConditionCaption);
                     }
                 }
                 else

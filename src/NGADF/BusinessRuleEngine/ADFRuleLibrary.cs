@@ -362,7 +362,7 @@ namespace PelveMex
                         string ruleSetBuffer = ADFRuleMachine.Instance.GetADFBuffer(ruleSet, NGSolutionGlobals.GlobalEnumerations.ADFBufferType.NGSettingCode);
 
                         ruleSetMarshalledBufferCollection.Add(ruleSetVersion[0].GlobalData.Version.PadRight(6) + "-" + ruleSetIndex.ToString(), ruleSetBuffer);
-                        ruleSetMarshalledNameListCollection.Add(ruleSetVersion[0].GlobalData.Version.PadRight(6) + "-" + ruleSetIndex.ToString(), new List<string>(ruleSet[0].Rules.Select(ruleName => ruleName.Name)));
+                        ruleSetMarshalledNameListCollection.Add(ruleSetVersion[0].GlobalData.Version.PadRight(6) + "-" + ruleSetIndex.ToString(), new List<string>(ruleSet[0].Rules.Select(rule => rule.Name)));
                     }
                 }
 
